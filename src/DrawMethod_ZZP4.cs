@@ -65,7 +65,7 @@ namespace DrawMethod_ZZP4
                     ulong gon1 = CCreateObject.CreatePline(ref points17[0], points17.Count(), true);
                     ulong gon2 = CCreateObject.CreatePline(ref points18[0], points18.Count(), true);
                     ulong[] array1 = { gon1, gon2 };
-                    ulong gonHuiLancuo1 = CCreateObject.LoftSolid(ref array1[0], array1.Count());
+                    ulong gonPrism1 = CCreateObject.LoftSolid(ref array1[0], array1.Count());
                     // The profile curves are removed once the solid exists, so only solids remain
                     // in the drawing.
                     CCreateObject.ObjectDelete(gon1);
@@ -113,7 +113,7 @@ namespace DrawMethod_ZZP4
 
                     #region 1-2交==圆台
                     // The intersection keeps only the part of the prism inside the cone.
-                    ulong[] var27_0 = { gonHuiLancuo1, var26_1 };  //圆台
+                    ulong[] var27_0 = { gonPrism1, var26_1 };  //圆台
                     ulong gonIntersection1 = CCreateObject.BoolIntersection(ref var27_0[0], var27_0.Count());
                     #endregion
 
@@ -137,7 +137,7 @@ namespace DrawMethod_ZZP4
                     ulong gon3 = CCreateObject.CreatePline(ref points8[0], points8.Count(), true);
                     ulong gon4 = CCreateObject.CreatePline(ref points9[0], points9.Count(), true);
                     ulong[] array2 = { gon3, gon4 };
-                    ulong gonHuiLancuo2 = CCreateObject.LoftSolid(ref array2[0], array2.Count());
+                    ulong gonPrism2 = CCreateObject.LoftSolid(ref array2[0], array2.Count());
                     CCreateObject.ObjectDelete(gon3);
                     CCreateObject.ObjectDelete(gon4);
                     #endregion
@@ -172,7 +172,7 @@ namespace DrawMethod_ZZP4
                     #endregion
 
                     #region 3-4交==圆台
-                    ulong[] var27_1 = { gonHuiLancuo2, var26_2 };  //圆台
+                    ulong[] var27_1 = { gonPrism2, var26_2 };  //圆台
                     ulong gonIntersection2 = CCreateObject.BoolIntersection(ref var27_1[0], var27_1.Count());
                     #endregion
 
