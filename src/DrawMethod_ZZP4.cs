@@ -94,26 +94,26 @@ namespace DrawMethod_ZZP4
                     // 2*radius1 apart, the discriminant is negative and the centre becomes NaN.
                     double x21_2 = (-x18_2 - Math.Sqrt(x18_2 * x18_2 - 4 * x17_2 * x19_2)) / (2 * x17_2);
 
-                    ulong var23_2 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(var3_2 - var4_2 * x21_2, x21_2, h0), radius1);
+                    ulong gonBaseCircle1 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(var3_2 - var4_2 * x21_2, x21_2, h0), radius1);
                     #endregion
                     #region 1小球
                     // The 0.1 circle at the prism's top corner makes the loft taper from the
                     // radius-7 base almost to a point there.
-                    ulong var24_1 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(-x6, -x8 - w, h0 + H), 0.1);
+                    ulong gonTipCircle1 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(-x6, -x8 - w, h0 + H), 0.1);
                     #endregion
                     #region 1作为底 2做切体
-                    ulong[] var25_1 = { var23_2, var24_1 };
+                    ulong[] circles1 = { gonBaseCircle1, gonTipCircle1 };
                     // The loft needs both circles, so they are deleted only after it returns.
-                    ulong var26_1 = CCreateObject.LoftSolid(ref var25_1[0], var25_1.Count());
+                    ulong gonCone1 = CCreateObject.LoftSolid(ref circles1[0], circles1.Count());
 
-                    CCreateObject.ObjectDelete(var23_2);
-                    CCreateObject.ObjectDelete(var24_1);
+                    CCreateObject.ObjectDelete(gonBaseCircle1);
+                    CCreateObject.ObjectDelete(gonTipCircle1);
                     #endregion
                     #endregion
 
                     #region 1-2交==圆台
                     // The intersection keeps only the part of the prism inside the cone.
-                    ulong[] var27_0 = { gonPrism1, var26_1 };  //圆台
+                    ulong[] var27_0 = { gonPrism1, gonCone1 };  //圆台
                     ulong gonIntersection1 = CCreateObject.BoolIntersection(ref var27_0[0], var27_0.Count());
                     #endregion
 
@@ -158,21 +158,21 @@ namespace DrawMethod_ZZP4
                     // for the lower cone.
                     double x21 = (-x18 + Math.Sqrt(x18 * x18 - 4 * x17 * x19)) / (2 * x17);
 
-                    ulong var23_1 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(var3_1 - var4_1 * x21, x21, h0), radius2);
+                    ulong gonBaseCircle2 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(var3_1 - var4_1 * x21, x21, h0), radius2);
                     #endregion
                     #region 4小球
-                    ulong var24_2 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(-x6, -x8 + w, h0 + H), 0.1);
+                    ulong gonTipCircle2 = CCreateObject.CreateCircle(new Mrx.Plugin.Point(-x6, -x8 + w, h0 + H), 0.1);
                     #endregion
                     #region 3作为底 4做切体
-                    ulong[] var25_2 = { var23_1, var24_2 };
-                    ulong var26_2 = CCreateObject.LoftSolid(ref var25_2[0], var25_2.Count());
+                    ulong[] circles2 = { gonBaseCircle2, gonTipCircle2 };
+                    ulong gonCone2 = CCreateObject.LoftSolid(ref circles2[0], circles2.Count());
 
-                    CCreateObject.ObjectDelete(var23_1);
-                    CCreateObject.ObjectDelete(var24_2);
+                    CCreateObject.ObjectDelete(gonBaseCircle2);
+                    CCreateObject.ObjectDelete(gonTipCircle2);
                     #endregion
 
                     #region 3-4交==圆台
-                    ulong[] var27_1 = { gonPrism2, var26_2 };  //圆台
+                    ulong[] var27_1 = { gonPrism2, gonCone2 };  //圆台
                     ulong gonIntersection2 = CCreateObject.BoolIntersection(ref var27_1[0], var27_1.Count());
                     #endregion
 
