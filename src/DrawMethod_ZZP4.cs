@@ -38,7 +38,6 @@ namespace DrawMethod_ZZP4
 
                     double x7 = L * Math.Cos(ha);
                     double x6 = L * Math.Cos(ha) + l1;
-                    double x5 = l2 / Math.Cos(ha);
                     double x8 = x6 * Math.Tan(ha);
                     // This is the half width of the profile: half of W1 plus the full W2 on each
                     // side.
